@@ -11,12 +11,10 @@ using Volo.Abp.Domain.Repositories;
 using System.Linq;
 using QuaviNia.XTime.Tool.Exceptions;
 using Volo.Abp.Application.Services;
-using QuaviNia.XTime.Tool.Domain.Shared.Const;
 using QuaviNia.XTime.Tool.Tool.App.Dtos.Statistics;
 using System.Linq.Expressions;
 using Volo.Abp;
 using QuaviNia.XTime.Tool.Enum;
-using QuaviNia.XTime.Tool.Tool.App.Dtos.Total;
 using QuaviNia.XTime.Helper;
 
 namespace QuaviNia.XTime.Tool.Tool;

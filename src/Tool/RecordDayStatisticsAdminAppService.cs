@@ -10,7 +10,6 @@ using Volo.Abp.Domain.Repositories;
 using System.Linq;
 using QuaviNia.XTime.Tool.Exceptions;
 using Volo.Abp.Application.Services;
-using QuaviNia.XTime.Tool.Domain.Shared.Const;
 
 namespace QuaviNia.XTime.Tool.Tool;
 public class RecordDayStatisticsAdminAppService : ToolAppService, IRecordDayStatisticsAdminAppService

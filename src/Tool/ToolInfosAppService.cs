@@ -2,7 +2,6 @@ using Volo.Abp.Application.Dtos;
 using Volo.Abp.Domain.Repositories;
 using Microsoft.AspNetCore.Authorization;
 using QuaviNia.XTime.Helper;
-using QuaviNia.XTime.Common.Cache;
 
 
 using QuaviNia.XTime.Tool.Tool.Admin.Dtos;

@@ -7,7 +7,6 @@ using Volo.Abp.Application.Services;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.ObjectMapping;
 using Volo.Abp.Validation;
-using QuaviNia.XTime.Site.Modules.Channel;
 using QuaviNia.XTime.Tool.Tool.Public;
 using QuaviNia.XTime.Tool.Tool.Public.Dtos;
 
