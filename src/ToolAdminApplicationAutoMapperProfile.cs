@@ -9,6 +9,7 @@ public class ToolAdminApplicationAutoMapperProfile:Profile
     {
         CreateMap<Tools, ToolsCreateResponseDto>(MemberList.Source);
         CreateMap<Tools, ToolsPageDto>(MemberList.Source);
+        CreateMap<Tools, ToolsDto>(MemberList.Source);
         CreateMap<Tools, ToolsUpdateResponseDto>(MemberList.Source);         
         CreateMap<RecordDayStatistics, RecordDayStatisticsCreateResponseDto>(MemberList.Source);
 

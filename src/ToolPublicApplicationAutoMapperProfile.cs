@@ -8,5 +8,6 @@ public class ToolPublicApplicationAutoMapperProfile:Profile
     public ToolPublicApplicationAutoMapperProfile()
     {
         CreateMap<Tools, ToolsPageDto>(MemberList.Source);
+        CreateMap<Tools, ToolsDto>(MemberList.Source);
     }
 }

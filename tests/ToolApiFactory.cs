@@ -7,6 +7,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using QuaviNia.XTime.Tool.EntityFrameworkCore;
+using QuaviNia.XTime.Tool.Enum;
 using Xunit;
 
 namespace QuaviNia.XTime.Tool.Tests;
@@ -34,6 +35,16 @@ public class ToolApiFactory : WebApplicationFactory<Program>
             client.DefaultRequestHeaders.Authorization = new("Bearer", userId.ToString());
         }
         return client;
+    }
+
+    /// <summary>
+    /// Creates a tool through the admin service and answers it.
+    /// </summary>
+    public Task<JToken> CreateTool(Guid channelId, string title, ToolType type, Status status = Status.Normal,
+        int sort = 0, object config = null, object referenceData = null)
+    {
+        return Client().Send(HttpMethod.Post, "api/app/tools-admin",
+            new { channelId, title, type, status, sort, description = "About " + title, config, referenceData });
     }
 
     public override async ValueTask DisposeAsync()
