@@ -102,11 +102,13 @@ public class ToolsTests(ToolApiFactory api)
     }
 
     [Fact]
-    public async Task Unknown_id_on_update_and_public_detail_answers_400()
+    public async Task Unknown_id_on_update_and_details_answers_400()
     {
         var update = await _client.Send(HttpMethod.Put, $"api/app/tools-admin/{Guid.NewGuid()}", new { title = "x" },
             HttpStatusCode.BadRequest);
         Assert.Equal("Tool:DataNotExistsError", (string)update["error"]["code"]);
         await _client.Send(HttpMethod.Get, $"api/app/tools-public/{Guid.NewGuid()}", expected: HttpStatusCode.BadRequest);
+        var detail = await _client.Send(HttpMethod.Get, $"api/app/tools-admin/{Guid.NewGuid()}", expected: HttpStatusCode.BadRequest);
+        Assert.Equal("Tool:DataNotExistsError", (string)detail["error"]["code"]);
     }
 }

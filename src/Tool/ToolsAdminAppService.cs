@@ -127,6 +127,11 @@ public class ToolsAdminAppService : ToolAppService, IToolsAdminAppService
         // If the id does not exist or has no info record, newData is null.
         var newData = queryResult.FirstOrDefault();
 
+        if (newData == null)
+        {
+            throw new DataNotExistsErrorException(nameof(id));
+        }
+
         var responseData = ObjectMapper.Map<Tools, ToolsDto>(newData.tool);
 
         // Empty info fields leave the values mapped from the tool in place.
