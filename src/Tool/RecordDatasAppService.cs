@@ -108,12 +108,12 @@ public class RecordDatasAppService : ToolAppService, IRecordDatasAppService
         Int64 todayL = Int64.Parse(DateTime.Now.ToString("yyyyMMdd"));
         var datas = await _recordDatasRepository.GetListAsync(x => x.UserId == CurrentUser.Id && x.ToolId == toolId && x.Date == todayL).ConfigureAwait(false);
         if (datas == null || !datas.Any()) return result;
-        var datatDtos = ObjectMapper.Map<List<RecordDatas>, List<RecordDatasDto>>(datas);
+        var dataDtos = ObjectMapper.Map<List<RecordDatas>, List<RecordDatasDto>>(datas);
         var modelIds = datas.Select(x => x.ModelId).Distinct().ToList();
         //计算
         foreach (var modelId in modelIds)
         {
-            var modelDatas = datatDtos.Where(x => x.ModelId==modelId).ToList();
+            var modelDatas = dataDtos.Where(x => x.ModelId==modelId).ToList();
             if (!modelDatas.Any()) continue;
             var count = modelDatas.Count();
             decimal total = 0;

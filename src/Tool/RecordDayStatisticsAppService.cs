@@ -119,7 +119,7 @@ public class RecordDayStatisticsAppService : ToolAppService, IRecordDayStatistic
         // all are absent.
         var modelIds = entities.Select(x => x.ModelId).Distinct().ToList();
         var newDtos = new List<RecordDayStatisticsContinuousPageResponseDto>();
-        var skipSount = input.GetSkipCount();
+        var skipCount = input.GetSkipCount();
 
         foreach (int modelId in modelIds)
         {
@@ -132,7 +132,7 @@ public class RecordDayStatisticsAppService : ToolAppService, IRecordDayStatistic
             // EndDate-7 to EndDate-13.
             for (int i = 0; i < input.PageSize; i++)
             {
-                var dateCurrent = input.EndDate.AddDays(0 - skipSount - i);
+                var dateCurrent = input.EndDate.AddDays(0 - skipCount - i);
                 // Stops early on the last page once the walk passes StartDate, so that page can be
                 // shorter than PageSize.
                 if (dateCurrent < input.StartDate)
