@@ -147,9 +147,7 @@ public class ToolsAdminAppService : ToolAppService, IToolsAdminAppService
         {
             // Reference data is parsed according to the tool type; Form keeps none, Video uses the
             // video reference shape.
-            var type = (ToolType)                responseData.Type;
-
-            switch (type)
+            switch (responseData.Type)
             {
                 case ToolType.Form:
                     {

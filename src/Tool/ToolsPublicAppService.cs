@@ -49,7 +49,7 @@ namespace QuaviNia.XTime.Tool.Tool
             };
             var query = (await _toolsRepository.GetQueryableAsync().ConfigureAwait(false))
                 .Where(x => x.ChannelId == input.ChannelId)
-                .Where(x => (int)x.Status == 1)
+                .Where(x => x.Status == QuaviNia.XTime.Status.Normal)
                 .WhereIf(!string.IsNullOrEmpty(input.Keyword), s => s.Title.Contains(input.Keyword))
                 .OrderByDescending(x => x.Sort);
 
